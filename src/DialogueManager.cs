@@ -39,6 +39,7 @@ public class DialogueManager : MonoBehaviour
             // The fallback asset has no likes and no matches, so every choice ends the dialogue
             // and no pairing can happen.
             dialogueData.dialogueLines = new string[9];
+            dialogueData.dialogueLikes = new bool[0];
         }
 
         // Expects the NPC root two levels above this object; match() looks it up the same way.
@@ -189,12 +190,12 @@ public class DialogueManager : MonoBehaviour
     public void CloseDialogue()
     {
         currentLineIndex = 0;
+        finished = false;
         DisplayCurrentLine();
         DisableButtons();
         _npcInteraction.playerTalking.talking = false;
         _npcInteraction._audioSource.Stop();
         // Deactivating the object must come last, after all resets and the shared flag release.
-        finished = false;
 
         //resets continue button name
         continueButton.gameObject.transform.GetChild(1).gameObject.SetActive(true);
