@@ -129,7 +129,7 @@ public static class GameScene
     static void Click(string word)
     {
         DialogueManager open = characters.Select(Dialogue).FirstOrDefault(d => d.gameObject.activeSelf);
-        Button button = word == "laugh" ? open?.laughButton : word == "nothing" ? open?.doNothingButton : open?.continueButton;
+        Button button = open == null ? null : ButtonsOf(open).First(b => b.word == word).button;
         if (button != null && button.gameObject.activeSelf) button.onClick.Invoke();
         else Console.WriteLine("no " + word + " button is shown");
     }
@@ -155,11 +155,13 @@ public static class GameScene
         return screen.ToString();
     }
 
+    static (string word, Button button)[] ButtonsOf(DialogueManager dialogue) =>
+        new[] { ("laugh", dialogue.laughButton), ("nothing", dialogue.doNothingButton), ("continue", dialogue.continueButton) };
+
     // The buttons a dialogue shows, the continue button as "finish" once its finish label is on.
     public static string Buttons(DialogueManager dialogue) =>
-        string.Join(" ", new[] { dialogue.laughButton, dialogue.doNothingButton, dialogue.continueButton }
-            .Where(b => b.gameObject.activeSelf).Select(b => b == dialogue.laughButton ? "[laugh]" : b == dialogue.doNothingButton
-                ? "[nothing]" : b.transform.GetChild(2).gameObject.activeSelf ? "[finish]" : "[continue]"));
+        string.Join(" ", ButtonsOf(dialogue).Where(b => b.button.gameObject.activeSelf).Select(b =>
+            b.word == "continue" && b.button.transform.GetChild(2).gameObject.activeSelf ? "[finish]" : $"[{b.word}]"));
 
     static string OnOff(GameObject vfx) => vfx.activeSelf ? "on" : "off";
 }

@@ -190,7 +190,7 @@ namespace UnityEngine
         }
 
         private static List<T> Behaviours<T>() where T : Behaviour =>
-            GameObject.scene.ToList().SelectMany(g => g.components.OfType<T>()).ToList();
+            GameObject.scene.SelectMany(g => g.components.OfType<T>()).ToList();
     }
 
     public enum KeyCode { F, Q }
