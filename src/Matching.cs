@@ -43,6 +43,7 @@ public class Matching : MonoBehaviour
                 //unsubscribe the two characters
                 following[id] = false;
                 following[i] = false;
+                break;
             }
         }
     }

@@ -47,6 +47,16 @@ public class NPCFollow : MonoBehaviour
         }
     }
 
+    // Switched to wandering: stop counting as a follower, so a later follow subscribes afresh.
+    void OnDisable()
+    {
+        if (following)
+        {
+            following = false;
+            _matching.unsubscribeFollow(id-1);
+        }
+    }
+
     bool IsPlayerInRange()
     {
         float distanceToPlayer = Vector3.Distance(transform.position, PlayerPosition());

@@ -55,7 +55,7 @@ public class NPCInteraction : MonoBehaviour
         }
 
         //if the player walks away the dialogue manager should close and the npc should continue following
-        if (talking && !IsPlayerInRange())
+        if (talking && dialogueManager.activeSelf && !IsPlayerInRange())
         {
             _dialogueManager.CloseDialogue();
             talking = false;

@@ -107,18 +107,25 @@ public class GameTests
         GameScene.Play("");
         Assert.Equal(player.transform.position, ada.GetComponent<NavMeshAgent>().destination);
         Assert.True(following[0]);
+        GameScene.Play("f");
+        Assert.False(following[0]);
+        GameScene.Play("f 2");
+        Assert.True(following[0]);
         Near(player, ada, 6);
         GameScene.Play("");
         Assert.False(following[0]);
     }
 
     [Fact]
-    public void TwoCompatibleFollowersAreMatchedAndOneWithNoPartnerIsNot()
+    public void TwoCompatibleFollowersAreMatchedAndNoThirdOne()
     {
+        GameScene.Dialogue(ada).dialogueData.matches[2] = true;
         GameScene.Play("f");
-        ada.transform.position = new Vector3(4, 0, 0);
+        ada.transform.position = new Vector3(8, 0, 0);
         bo.transform.position = new Vector3(-4, 0, 0);
         cy.transform.position = new Vector3(0, 0, 4);
+        GameScene.Play("");
+        ada.transform.position = new Vector3(4, 0, 0);
         GameScene.Play("");
         foreach (GameObject matched in new[] { ada, bo })
         {

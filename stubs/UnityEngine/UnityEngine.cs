@@ -17,8 +17,20 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        private bool _enabled = true;
         internal bool running => enabled && gameObject.activeInHierarchy;
+
+        // Turning a running behaviour off sends it OnDisable.
+        public bool enabled
+        {
+            get => _enabled;
+            set
+            {
+                bool wasRunning = running;
+                _enabled = value;
+                if (wasRunning && !running) (this as MonoBehaviour)?.Call("OnDisable");
+            }
+        }
     }
 
     public class MonoBehaviour : Behaviour
