@@ -13,10 +13,10 @@ public class DisplayName : MonoBehaviour
     void Start()
     {
         // Call the method to display the name when the script starts
-        DisplayDialogueLine();
+        DisplayCharacterName();
     }
 
-    void DisplayDialogueLine()
+    void DisplayCharacterName()
     {
         // Check if the DialogueData is assigned
         if (dialogueData != null)
